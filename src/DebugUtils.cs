@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class DebugUtils {
+    public static void InitGame (SceneType scene) {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GameEventManager : BaseEventManager<GameEventName> {
+
+    protected override void OnApplicationQuitCallback () {
+        
+    }
+}
