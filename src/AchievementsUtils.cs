@@ -77,7 +77,7 @@ public static class AchievementsUtils {
     /// Read-modify-write on an int; a very large total would wrap past int.MaxValue to negative.
     /// Changes persist only after Save or a normal application exit.
     /// </summary>
-    public static void AddStatsValue (StatsType statsType, int add) {
+    public static void AddStatsValue (StatsType statsType, int add = 1) {
         var value = PlayerPrefs.GetInt (statsType.ToString (), 0);
         PlayerPrefs.SetInt (statsType.ToString (), value + add);
     }

@@ -1,0 +1,5 @@
+public enum MushroomColor {
+    RED,
+    BLUE,
+    BLACK
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class SceneController : MonoBehaviour {
+
+    protected void LoadScene (SceneType sceneType) {
+        SceneManager.LoadScene (sceneType.ToString ());
+    }
+}

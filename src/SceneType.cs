@@ -1,0 +1,6 @@
+public enum SceneType {
+    MainMenu,
+    Game,
+    Achievements,
+    About
+}
