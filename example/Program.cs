@@ -66,21 +66,20 @@ public static class Program {
     /// One line of what a player would see.
     /// </summary>
     static void Show (int second) {
-        var texts = UnityEngine.Object.FindObjectsOfType<TextMeshProUGUI> ().Select (t => t.name + " " + t.text);
-        var line = $"[{second}s] {Scenes.Current} | " + string.Join (" | ", texts);
+        var seen = UnityEngine.Object.FindObjectsOfType<TextMeshProUGUI> ().Select (t => t.name + " " + t.text).ToList ();
         var character = UnityEngine.Object.FindObjectOfType<MoveController> ();
         if (character != null) {
-            line += " | character " + (Vector2) character.transform.position;
-            line += " | mushrooms " + UnityEngine.Object.FindObjectsOfType<MushroomController> ().Length;
+            seen.Add ("character " + (Vector2) character.transform.position);
+            seen.Add ("mushrooms " + UnityEngine.Object.FindObjectsOfType<MushroomController> ().Length);
         }
         var achievements = UnityEngine.Object.FindObjectOfType<AchievementsSceneController> ();
         if (achievements != null) {
             var achieved = UnityEngine.Object.FindObjectsOfType<Image> ().Where (i => i.color.Equals (achievements.colorAchieved));
-            line += "achieved: " + string.Join (", ", achieved.Select (i => i.name).DefaultIfEmpty ("none"));
+            seen.Add ("achieved: " + string.Join (", ", achieved.Select (i => i.name).DefaultIfEmpty ("none")));
         }
-        if (Showing<FreezeController> ()) line += " | freeze overlay";
-        if (Showing<AchievementsController> ()) line += " | achievement " + UnityEngine.Object.FindObjectOfType<AchievementsController> ().GetComponent<Image> ().sprite.name;
-        Console.WriteLine (line);
+        if (Showing<FreezeController> ()) seen.Add ("freeze overlay");
+        if (Showing<AchievementsController> ()) seen.Add ("achievement " + UnityEngine.Object.FindObjectOfType<AchievementsController> ().GetComponent<Image> ().sprite.name);
+        Console.WriteLine ($"[{second}s] {Scenes.Current}" + string.Concat (seen.Select (s => " | " + s)));
     }
 
     static bool Showing<T> () where T : Component {
