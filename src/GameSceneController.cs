@@ -116,7 +116,7 @@ public class GameSceneController : BaseGameController
         gameObjectGameOver.SetActive(true);
         // The menu is loaded after a delay so the game-over object stays visible for
         // GameConsts.gameOverSeconds.
-        _ = StartCoroutine(this.GameOverGoToMainMenu());
+        StartCoroutine(this.GameOverGoToMainMenu());
     }
 
     private void OnEventTimeOut()
