@@ -123,7 +123,7 @@ public class MushroomColliderController : MonoBehaviour
                 {
                     int additionalPoints = mushroomColor == MushroomColor.BLUE ? GameConsts.mushroomBlueJumpPoints : GameConsts.mushroomRedJumpPoints;
                     // Bonus points arrive one every 0.1 s; for example, 5 bonus points take 0.5 s.
-                    for (int points = additionalPoints, i = 0; i < points; ++i)
+                    for (int i = 0; i < additionalPoints; ++i)
                     {
                         yield return new WaitForSeconds(0.1f);
                         BaseEventManager<GameEventName>.TriggerEvent(GameEventName.UpdatePoints, 1);
