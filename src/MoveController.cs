@@ -70,7 +70,7 @@ public class MoveController : MonoBehaviour
             if (isGrounded)
             {
                 // Velocity is cleared so walking speed does not add to the jump force.
-                rb.velocity = new Vector2(0, 0);
+                rb.velocity = Vector2.zero;
                 animator.SetInteger("Jump", 1);
                 Vector3 scale = this.transform.localScale;
                 // A negative x scale faces right and a positive one faces left, matching the walk
