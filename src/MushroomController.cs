@@ -107,7 +107,7 @@ public class MushroomController : BaseGameController
             RestoreState();
         }
 
-        transform.Rotate(Vector3.forward * (rotationSpeed) * Time.deltaTime, Space.Self);
+        transform.Rotate(Vector3.forward * rotationSpeed * Time.deltaTime, Space.Self);
 
         if (showArrow) UpdateSpyArrowPositon();
     }
