@@ -49,10 +49,10 @@ public class MushroomController : BaseGameController
         // the margin is always computed.
         if (showArrow)
         {
-            Vector3 cs = spyArrowBlackPrefab.GetComponent<SpriteRenderer>().bounds.size;
+            Vector3 arrowSize = spyArrowBlackPrefab.GetComponent<SpriteRenderer>().bounds.size;
             // The margin keeps the arrow fully on screen, at half the larger side of the arrow
             // sprite.
-            margin = Mathf.Max(cs.x / 2.0f, cs.y / 2.0f);
+            margin = Mathf.Max(arrowSize.x / 2.0f, arrowSize.y / 2.0f);
         }
     }
 
